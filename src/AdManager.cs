@@ -30,6 +30,8 @@ public class AdManager : MonoBehaviour {
 		{
 			GameConstants.isAdFree = true;
 		}
+		if(_instance == this)
+			createNormalBanner();
 	}
 	
 	//Create Banner Ad.................

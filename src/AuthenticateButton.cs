@@ -16,10 +16,12 @@ public class AuthenticateButton : MonoBehaviour {
 	void OnEnable()
 	{
 		Debug.Log("On Enabled");
+		GameServicesHelper.authenticationSucceededEvent += _authenticationSucceededEvent;
 	}
 
 	void OnDisable()
 	{
+		GameServicesHelper.authenticationSucceededEvent -= _authenticationSucceededEvent;
 	}
 
 	void Start () {

@@ -22,11 +22,11 @@ public class ButtonScript : MonoBehaviour
                 if (ld.Stars != -1)
                 {
                     if (ld.Stars > 0)
-                        star1.GetComponent<Button>().interactable = true;
+                        star1.GetComponent<UnityEngine.UI.Button>().interactable = true;
                     if (ld.Stars > 1)
-                        star2.GetComponent<Button>().interactable = true;
+                        star2.GetComponent<UnityEngine.UI.Button>().interactable = true;
                     if (ld.Stars > 2)
-                        star3.GetComponent<Button>().interactable = true;
+                        star3.GetComponent<UnityEngine.UI.Button>().interactable = true;
                 }
                 if (!ld.Unlocked && myLevelNumber != 0 && myLevelNumber != 30 && myLevelNumber != 50)
                 {

@@ -427,6 +427,18 @@ public class ChapterSelection : MonoBehaviour {
 	}
 
 
+	void OnEnable()
+	{
+		GameServicesHelper.authenticationSucceededEvent += HandleauthenticationSucceededEvent;
+		GameServicesHelper.authenticationFailedEvent += HandleauthenticationFailedEvent;
+	}
+
+	void OnDisable()
+	{
+		GameServicesHelper.authenticationSucceededEvent -= HandleauthenticationSucceededEvent;
+		GameServicesHelper.authenticationFailedEvent -= HandleauthenticationFailedEvent;
+	}
+
 	void HandleauthenticationFailedEvent (string obj)
 	{
 	}

@@ -12,7 +12,7 @@ public class FeedbackScript : MonoBehaviour {
     public static FeedbackScript feedbackScript;
     public InputField feedbackText;
     public InputField emailText;
-    public Button submitButton;
+    public UnityEngine.UI.Button submitButton;
 
     private string uploadurl = "http://feedback.example/feedback/submit";
 

@@ -737,7 +737,7 @@ public class Game : MonoBehaviour {
         ChangeState(GameState.BUY_HINTS);
         storePanel.SetActive(true);
         emptyClip.SetActive(true);
-        // A dynamicHint of 0 falls back to the fixed labels 10 and 40.
+        // A pack size of 0 falls back to its fixed label, 10 or 40.
         if (GameConstants.dynamicHint != 0)
         {
             purchaseTextOne.text = GameConstants.dynamicHint.ToString();
@@ -747,7 +747,7 @@ public class Game : MonoBehaviour {
             purchaseTextOne.text = "10";
         }
 
-        if (GameConstants.dynamicHint != 0)
+        if (GameConstants.dynamicHint1 != 0)
         {
             purchaseTextTwo.text = GameConstants.dynamicHint1.ToString();
         }

@@ -296,6 +296,7 @@ public class LevelEnd : MonoBehaviour {
 			Debug.Log("Showing Interstitial");
 			GameConstants.gamesPlayed = 0;
 			showInterstitial = true;
+			MoPubManager.onInterstitialDismissedEvent += onInterstitialDismissedEvent;
 			MoPubAndroid.showInterstitialAd(GameConstants.VSERV_INTERSTITIAL);
 		}
 		else {

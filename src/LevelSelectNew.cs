@@ -30,8 +30,8 @@ public class LevelSelectNew : MonoBehaviour
     public int[] pagePos;
     int counter = 0;
     public RectTransform pages;
-    public Button leftButton;
-    public Button rightButton;
+    public UnityEngine.UI.Button leftButton;
+    public UnityEngine.UI.Button rightButton;
     public GameObject notEnoughStarsToPlay;
     public Sprite dotHightLight, dotSimple;
     public Text purchaseTextOne;
@@ -39,7 +39,7 @@ public class LevelSelectNew : MonoBehaviour
     float startPos;
 
     public GameObject vipPanel;
-    public Button rateUsButton, adFreeButton;
+    public UnityEngine.UI.Button rateUsButton, adFreeButton;
 
     public bool achievementLogin = false;
     public RectTransform googleButton;

@@ -53,6 +53,7 @@ public class LevelSelection : MonoBehaviour
     {
         rArrow = GameObject.Find("RightArrow").GetComponent<UnityEngine.UI.Button>();     
         lArrow = GameObject.Find("LeftArrow").GetComponent<UnityEngine.UI.Button>();      
+        CreateLevelButtons();
 
         // Entering LEVELS first makes pState LEVELS when the store is opened directly.
         // PaymentOptionClose returns to pState.
@@ -568,9 +569,9 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
-        FlurryHelper.LogEvent("Buy Hint Pack 1", FlurryParams);
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        FlurryHelper.LogEvent("Buy Hint Pack 2", FlurryParams);
         if (success)
             StartCoroutine(AfterPurchase());
     }                                                               
@@ -580,9 +581,9 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
-        FlurryHelper.LogEvent("Buy Hint Pack 2", FlurryParams);
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        FlurryHelper.LogEvent("Buy Hint Pack 1", FlurryParams);
         if (success)
             StartCoroutine(AfterPurchase());
     }

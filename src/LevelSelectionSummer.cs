@@ -60,6 +60,7 @@ public class LevelSelectionSummer : MonoBehaviour {
     {
         rArrow = GameObject.Find("RightArrow").GetComponent<UnityEngine.UI.Button>();
         lArrow = GameObject.Find("LeftArrow").GetComponent<UnityEngine.UI.Button>();
+        CreateLevelButtons();
 
         // Going to LEVELS first leaves pState as LEVELS when the level store is opened straight
         // away.

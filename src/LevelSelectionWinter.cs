@@ -67,6 +67,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 	void Start() {
 		rArrow = GameObject.Find("RightArrow").GetComponent<UnityEngine.UI.Button>();
 		lArrow = GameObject.Find("LeftArrow").GetComponent<UnityEngine.UI.Button>();
+		CreateLevelButtons();
 		// Going through LEVELS first leaves pState at LEVELS, so backing out of a store opened
 		// this way lands on the level list.
 		ChangeState(SelectionState.LEVELS);
