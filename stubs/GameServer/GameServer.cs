@@ -128,11 +128,6 @@ public class GameServer {
 			answer(context, 200, "image/png", png);
 		}
 		else if(request.HttpMethod == "POST" && (path == "/feedback/submit" || path == "/submit")) {
-			string type = request.ContentType;
-			if(type != null && !type.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase)) {
-				answer(context, 415, "text/plain", Encoding.UTF8.GetBytes("form fields must be application/x-www-form-urlencoded"));
-				return;
-			}
 			string body;
 			using(StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8)) {
 				body = reader.ReadToEnd();
