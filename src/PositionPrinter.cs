@@ -48,6 +48,8 @@ public class PositionPrinter : MonoBehaviour {
 					curText[i+3] = transform.localPosition.z.ToString();
 				}
 			}
+			if(foundName)
+				File.WriteAllText("names.txt", string.Join(":", curText));
 			// A new record is appended as one line that begins with ":", so it stays separable
 			// from the previous record.
 			if(!foundName)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -56,8 +57,21 @@ public abstract class GameTest : IDisposable
 					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
 			if (initializers && t.TypeInitializer != null)
-				t.TypeInitializer.Invoke(null, null);
+				RunInitializer(t.TypeInitializer);
 		}
+	}
+
+	/// <summary>
+	/// Runs a static initializer again (invoked through reflection it does nothing once the type
+	/// is initialized, so it is called from a dynamic method).
+	/// </summary>
+	static void RunInitializer(ConstructorInfo initializer)
+	{
+		var method = new DynamicMethod("init", null, Type.EmptyTypes, initializer.Module, true);
+		ILGenerator il = method.GetILGenerator();
+		il.Emit(OpCodes.Call, initializer);
+		il.Emit(OpCodes.Ret);
+		((Action)method.CreateDelegate(typeof(Action)))();
 	}
 
 	/// <summary>The player's launch: the Preloader until Intro is loaded.</summary>
