@@ -20,4 +20,14 @@ public class StartupTests : GameTest
 		Assert.Equal(Enumerable.Range(0, 70), LevelData.levels.Select(l => l.levelIndex));
 		Assert.Empty(Host.errors);
 	}
+
+	[Fact]
+	public void AnotherSystemLanguageFallsBackToEnglish()
+	{
+		HostSettings.language = SystemLanguage.Japanese;
+		Boot();
+
+		Assert.Equal(0, PlayerPrefs.GetInt("Language"));
+		Assert.StartsWith("Level", LevelData.levels[0].levelName);
+	}
 }
