@@ -146,26 +146,19 @@ public class ChapterTests : GameTest
 	[Fact]
 	public void SigningInFromTheOptionsHidesTheFeedbackButtonsAndMovesTheBackButton()
 	{
-		var server = new GameServer();
-		HostSettings.wwwAddress = server.Start();
-		try
-		{
-			Boot();
-			ChapterSelection chapters = Chapters();
-			chapters.OpenOptions();
-			Host.Frame();
-			Assert.True(chapters.feedbackButtons.activeSelf);
+		StartServer();
+		Boot();
+		ChapterSelection chapters = Chapters();
+		chapters.OpenOptions();
+		Host.Frame();
+		Assert.True(chapters.feedbackButtons.activeSelf);
 
-			chapters.optionsPanel.GetComponentInChildren<AuthenticateButton>().Authenticate();
-			Assert.False(chapters.feedbackButtons.activeSelf);
-			Assert.Equal(new Vector2(2, -159), chapters.backButton.anchoredPosition);
+		chapters.optionsPanel.GetComponentInChildren<AuthenticateButton>().Authenticate();
+		Assert.False(chapters.feedbackButtons.activeSelf);
+		Assert.Equal(new Vector2(2, -159), chapters.backButton.anchoredPosition);
 
-			chapters = Chapters();
-			Assert.False(chapters.feedbackButtons.activeSelf);
-		}
-		finally
-		{
-			server.Stop();
-		}
+		chapters = Chapters();
+		Assert.False(chapters.feedbackButtons.activeSelf);
 	}
 }
+

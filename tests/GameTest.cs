@@ -15,6 +15,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	static bool registered;
+	GameServer server;
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "dressup-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameTest()
@@ -35,6 +36,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		server?.Stop();
 		Host.Reset();
 		if (Directory.Exists(dataPath))
 			Directory.Delete(dataPath, true);
@@ -72,6 +74,14 @@ public abstract class GameTest : IDisposable
 		il.Emit(OpCodes.Call, initializer);
 		il.Emit(OpCodes.Ret);
 		((Action)method.CreateDelegate(typeof(Action)))();
+	}
+
+	/// <summary>The game's servers on this machine, the game's requests pointed at them.</summary>
+	protected GameServer StartServer()
+	{
+		server = new GameServer();
+		HostSettings.wwwAddress = server.Start();
+		return server;
 	}
 
 	/// <summary>The player's launch: the Preloader until Intro is loaded.</summary>
