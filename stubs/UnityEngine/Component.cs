@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
-		public Component GetComponent(System.Type type) { return owner.GetComponent(type); }
-
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -55,8 +53,6 @@ namespace UnityEngine
 		/// Runs the routine at once up to its first yield; the engine resumes it on later frames.
 		/// </summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
 

@@ -82,7 +82,5 @@ namespace UnityEngine
 
 		/// <summary>An int from min up to but not including max.</summary>
 		public static int Range(int min, int max) { return min < max ? generator.Next(min, max) : min; }
-
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 }

@@ -35,8 +35,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Host.QueueDestroy(obj); }
 
-		public static void Destroy(Object obj, float t) { Host.QueueDestroy(obj); }
-
 		public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
@@ -53,8 +51,6 @@ namespace UnityEngine
 			go.transform.position = position;
 			return clone;
 		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		/// <summary>
 		/// Clones the GameObject (or the GameObject of the given component) with its children and

@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { Android, IPhonePlayer, OSXEditor, WindowsEditor }
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	public static class Application
 	{
