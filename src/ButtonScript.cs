@@ -19,13 +19,14 @@ public class ButtonScript : MonoBehaviour
                 {
                     lockIcon.gameObject.SetActive(false);
                 }
-                if (ld.Stars != -1)
+                int stars = myLevelNumber < 30 ? ld.Stars : myLevelNumber < 50 ? ld.SummerStars : ld.WinterStars;
+                if (stars != -1)
                 {
-                    if (ld.Stars > 0)
+                    if (stars > 0)
                         star1.GetComponent<UnityEngine.UI.Button>().interactable = true;
-                    if (ld.Stars > 1)
+                    if (stars > 1)
                         star2.GetComponent<UnityEngine.UI.Button>().interactable = true;
-                    if (ld.Stars > 2)
+                    if (stars > 2)
                         star3.GetComponent<UnityEngine.UI.Button>().interactable = true;
                 }
                 if (!ld.Unlocked && myLevelNumber != 0 && myLevelNumber != 30 && myLevelNumber != 50)

@@ -311,6 +311,7 @@ public class LevelEnd : MonoBehaviour {
 	private static void onInterstitialDismissedEvent()
 	{
 		MoPubAndroid.showBanner(true);
+		_instance.showInterstitial = false;
 		// The handler removes itself, so it only reacts to one dismissal.
 		MoPubManager.onInterstitialDismissedEvent -= onInterstitialDismissedEvent;
 	}

@@ -148,17 +148,17 @@ public class LevelSelectionSummer : MonoBehaviour {
                 levelButton.transform.FindChild("Lock").gameObject.SetActive(false);
             // At -1 the star objects keep their prefab state. Otherwise all three empties show and
             // fulls cover the count, e.g. 2 stars shows star-1-full and star-2-full.
-            if (l.Stars != -1)
+            if (l.SummerStars != -1)
             {
                 levelButton.transform.FindChild("star-1-empty").gameObject.SetActive(true);
                 levelButton.transform.FindChild("star-2-empty").gameObject.SetActive(true);
                 levelButton.transform.FindChild("star-3-empty").gameObject.SetActive(true);
 
-                if (l.Stars > 0)
+                if (l.SummerStars > 0)
                     levelButton.transform.FindChild("star-1-full").gameObject.SetActive(true);
-                if (l.Stars > 1)
+                if (l.SummerStars > 1)
                     levelButton.transform.FindChild("star-2-full").gameObject.SetActive(true);
-                if (l.Stars > 2)
+                if (l.SummerStars > 2)
                     levelButton.transform.FindChild("star-3-full").gameObject.SetActive(true);
             }
            

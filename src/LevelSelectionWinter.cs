@@ -143,16 +143,16 @@ public class LevelSelectionWinter : MonoBehaviour{
 			
 			// A Stars value of -1 shows no stars at all. Values 0 to 3 show three empty stars and
 			// fill that many.
-			if(l.Stars != -1) {
+			if(l.WinterStars != -1) {
 				levelButton.transform.FindChild("star-1-empty").gameObject.SetActive(true);
 				levelButton.transform.FindChild("star-2-empty").gameObject.SetActive(true);
 				levelButton.transform.FindChild("star-3-empty").gameObject.SetActive(true);
 				
-				if(l.Stars > 0)
+				if(l.WinterStars > 0)
 					levelButton.transform.FindChild("star-1-full").gameObject.SetActive(true);
-				if(l.Stars > 1)
+				if(l.WinterStars > 1)
 					levelButton.transform.FindChild("star-2-full").gameObject.SetActive(true);
-				if(l.Stars > 2)
+				if(l.WinterStars > 2)
 					levelButton.transform.FindChild("star-3-full").gameObject.SetActive(true);
 			}
 			

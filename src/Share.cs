@@ -41,6 +41,7 @@ public class Share{
 				"Sounds so much like real life, nah? The dresses and accessories are just so gorgeous! And it’s really fun to attend all the crazy high school events!\n\n" +
 					"I cannot get enough of it! You should totally try it out!\n\n" + GameConstants.BIT_LY;
 			string emailSubject = "Time to make new BFFs!";
+			EtceteraAndroid.showEmailComposer(string.Empty, emailSubject, emailMessage, false);
 		}
 		else
 		{

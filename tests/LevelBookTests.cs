@@ -56,12 +56,22 @@ public class LevelBookTests : GameTest
 	}
 
 	[Fact]
-	public void EachSeasonsFirstLevelOpensItsTutorial()
+	public void EachSeasonsFirstLevelShowsItsSeasonsStarsAndOpensItsTutorial()
 	{
 		Boot();
+		LevelData.levels[30].SummerStars = 2;
+		LevelData.levels[50].WinterStars = 2;
 		foreach (var (book, first, tutorial) in new[] { ("LevelSelection", 0, "Tutorial"), ("LevelSelectionSummer", 30, "TutorialSummer"), ("LevelSelectionWinter", 50, "TutorialWinter") })
 		{
 			Open(book);
+			if (first > 0)
+			{
+				Transform stars = LevelButton(first).transform;
+				Assert.True(stars.Find("star-2-full").gameObject.activeSelf);
+				Assert.False(stars.Find("star-3-full").gameObject.activeSelf);
+				Assert.True(GameObject.Find("Level" + first + "/Star2").GetComponent<UIButton>().interactable);
+				Assert.False(GameObject.Find("Level" + first + "/Star3").GetComponent<UIButton>().interactable);
+			}
 			Host.Tap(LevelButton(first));
 			Host.Frame();
 			Assert.Equal(tutorial, Application.loadedLevelName);

@@ -125,9 +125,13 @@ public class LevelEndTests : GameTest
 		Assert.Contains(GameConstants.On_Repeat_Mode, Social.unlocked);
 		Assert.True(MoPubAndroid.interstitialShowing);
 
+		Escape();
+		Assert.Equal("LevelEnd", Application.loadedLevelName);
 		MoPubAndroid.showBanner(false); // the full-screen ad covers the banner
 		MoPubAndroid.closeInterstitial();
 		Assert.True(MoPubAndroid.bannerShown);
+		Escape();
+		Assert.Equal("LevelSelection", Application.loadedLevelName);
 	}
 
 	[Fact]

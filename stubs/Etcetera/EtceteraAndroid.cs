@@ -1,5 +1,5 @@
-// Stand-in for the Prime31 Etcetera Android plug-in (native alerts, toasts, review prompt, gallery and
-// album picker): records what was shown (Prime31.EtceteraRecord) and works on local files.
+// Stand-in for the Prime31 Etcetera Android plug-in (native alerts, toasts, e-mail composer, review prompt,
+// gallery and album picker): records what was shown (Prime31.EtceteraRecord) and works on local files.
 using System;
 using System.IO;
 using UnityEngine;
@@ -14,6 +14,11 @@ public static class EtceteraAndroid {
 	public static void showToast(string text, bool useShortDuration) {
 		EtceteraRecord.toasts.Add(text);
 		Debug.Log("[Etcetera] toast " + text);
+	}
+
+	public static void showEmailComposer(string toAddress, string subject, string text, bool isHTML) {
+		EtceteraRecord.emails.Add((subject, text));
+		Debug.Log("[Etcetera] e-mail to '" + toAddress + "' " + subject + ":\n" + text);
 	}
 
 	public static void askForReview(int launchesUntilPrompt, int hoursUntilFirstPrompt, int hoursBetweenPrompts, string title, string message, bool isTest) {

@@ -7,6 +7,8 @@ namespace Prime31 {
 		// "title: message" per alert.
 		public static readonly List<string> alerts = new List<string>();
 		public static readonly List<string> toasts = new List<string>();
+		// Subject and text per e-mail handed to the composer.
+		public static readonly List<(string subject, string text)> emails = new List<(string subject, string text)>();
 		public static int reviewPrompts;
 		// The last scaleImageAtPath call.
 		public static string lastScaledPath;
@@ -15,6 +17,7 @@ namespace Prime31 {
 		public static void Clear() {
 			alerts.Clear();
 			toasts.Clear();
+			emails.Clear();
 			reviewPrompts = 0;
 			lastScaledPath = null;
 			lastScale = 0f;
