@@ -66,9 +66,9 @@ public class LevelBookTests : GameTest
 			Open(book);
 			if (first > 0)
 			{
-				Transform stars = LevelButton(first).transform;
-				Assert.True(stars.Find("star-2-full").gameObject.activeSelf);
-				Assert.False(stars.Find("star-3-full").gameObject.activeSelf);
+				Transform button = LevelButton(first).transform;
+				Assert.True(button.Find("star-2-full").gameObject.activeSelf);
+				Assert.False(button.Find("star-3-full").gameObject.activeSelf);
 				Assert.True(GameObject.Find("Level" + first + "/Star2").GetComponent<UIButton>().interactable);
 				Assert.False(GameObject.Find("Level" + first + "/Star3").GetComponent<UIButton>().interactable);
 			}
