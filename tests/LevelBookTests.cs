@@ -67,10 +67,11 @@ public class LevelBookTests : GameTest
 			if (first > 0)
 			{
 				Transform button = LevelButton(first).transform;
-				Assert.True(button.Find("star-2-full").gameObject.activeSelf);
-				Assert.False(button.Find("star-3-full").gameObject.activeSelf);
-				Assert.True(GameObject.Find("Level" + first + "/Star2").GetComponent<UIButton>().interactable);
-				Assert.False(GameObject.Find("Level" + first + "/Star3").GetComponent<UIButton>().interactable);
+				for (int star = 1; star <= 3; star++)
+				{
+					Assert.Equal(star <= 2, button.Find("star-" + star + "-full").gameObject.activeSelf);
+					Assert.Equal(star <= 2, GameObject.Find("Level" + first + "/Star" + star).GetComponent<UIButton>().interactable);
+				}
 			}
 			Host.Tap(LevelButton(first));
 			Host.Frame();
