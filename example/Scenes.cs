@@ -206,6 +206,11 @@ public static class Scenes
 		dots.dotPrefab = dot.transform;
 		d.dots = dots;
 		d.book = Obj("Book").AddComponent<Tween>();
+		GameObject sharing = Obj("Sharing"), social = Obj("Social", null, false);
+		Tappable("Open", sharing, book, "OpenSocial");
+		Tappable("Close", social, book, "CloseSocial");
+		d.sharing = sharing;
+		d.social = social;
 
 		GameObject canvas = UI("Canvas");
 		UI("RightArrow", canvas).AddComponent<UIButton>();
@@ -421,6 +426,10 @@ public static class Scenes
 		end.vipPanel = VipPanel(canvas);
 		end.feedbackButtons = UI("FeedbackButtons", canvas);
 		end.thingsToHide = new[] { UI("Buttons", canvas) };
+		end.sharing = Obj("Sharing");
+		end.social = Obj("Social", null, false);
+		Tappable("Open", end.sharing, end, "OpenSocial");
+		Tappable("Close", end.social, end, "CloseSocial");
 
 		end.yoyo = Obj("Yoyo", null, false);
 		end.yoyo.AddComponent<SpriteRenderer>();

@@ -63,9 +63,12 @@ public class AdManager : MonoBehaviour {
 			MoPubAndroid.createBanner(GameConstants.ADMOB_BANNER, MoPubAdPosition.TopCenter);
 			// Created hidden. ShowBanner makes it visible later.
 			MoPubAndroid.showBanner(false);
+			MoPubManager.onAdLoadedEvent  -= OnAdLoaded;
 			MoPubManager.onAdLoadedEvent  += OnAdLoaded;
 			Debug.Log("before banner view create");
 			// The thin banner loads now but stays hidden until ShowThinBanner.
+			if(bannerView != null)
+				bannerView.Destroy();
 			bannerView = new BannerView(GameConstants.ADMOB_THIN_BANNER.ToString(), AdSize.SmartBanner, AdPosition.Top );
 			Debug.Log ("BANNER VIEW HERE---" + bannerView);
 			AdRequest request = new AdRequest.Builder().Build();

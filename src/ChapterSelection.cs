@@ -114,17 +114,17 @@ public class ChapterSelection : MonoBehaviour {
 			storyTextWinter.text="Brr…It’s the snowiest, merriest time of the year!\nI'm so excited about the festive season and the\nwinter camp we’ve planned with the boys!";
 		}else if(Application.systemLanguage==SystemLanguage.German)
 		{
-			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y el\ncampamento invernal que hemos planeado con los chicos!";
+			storyTextWinter.text="Brr…Es ist die schneereichste, fröhlichste Zeit des Jahres!\nIch freue mich so auf die Festtage und das\nWinterlager, das wir mit den Jungs geplant haben!";
 		}else if(Application.systemLanguage==SystemLanguage.French)
 		{
-			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y el\ncampamento invernal que hemos planeado con los chicos!";
+			storyTextWinter.text="Brr…C'est la période la plus enneigée et la plus joyeuse de l'année !\nJ'ai tellement hâte des fêtes et du\ncamp d'hiver que nous avons prévu avec les garçons !";
 		}else if(Application.systemLanguage==SystemLanguage.Spanish)
 		{
 			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y\nelcampamento invernal que hemos planeado con los chicos!";
 		}
 		else if(Application.systemLanguage==SystemLanguage.Italian)
 		{
-			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y el\ncampamento invernal que hemos planeado con los chicos!";
+			storyTextWinter.text="Brr…È il periodo più nevoso e allegro dell'anno!\nSono così emozionata per le feste e il\ncampo invernale che abbiamo organizzato con i ragazzi!";
 		}
 	}
 
@@ -210,6 +210,7 @@ public class ChapterSelection : MonoBehaviour {
 		{
 			vipPanel.SetActive(false);
 			FlurryHelper.LogEvent("VIP List - Later");
+			currentWindow = AllWindows.OPTIONS;
 		}
 
 	}
@@ -393,7 +394,7 @@ public class ChapterSelection : MonoBehaviour {
 		{
 			Dictionary<string, string> property = new Dictionary<string, string>();
 			property.Add("Tapped in","Option Menu");
-			FlurryHelper.LogEvent("Rate Us");
+			FlurryHelper.LogEvent("Rate Us", property);
 			Application.OpenURL(GameConstants.RATE_US);
 		}
 		else

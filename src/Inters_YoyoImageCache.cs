@@ -76,9 +76,9 @@ public class Inters_YoyoImageCache : MonoBehaviour {
                         if (result != null)
                         {
                             int newFreq = GameConstants.INTERSTITIAL_FREQUENCY;
-                            // The key includes a trailing space, and the server's key must match
-                            // it exactly.
-                            if (result["interstitial_freq "] != null)
+                            // The key is optional and includes a trailing space, and the server's
+                            // key must match it exactly.
+                            if (result.ContainsKey("interstitial_freq ") && result["interstitial_freq "] != null)
                             {
 
                                 // A non-numeric value leaves the current frequency, because it is
@@ -120,8 +120,8 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 				print ("kiiiiiiiiiiiiiiip---" + promoCampaign3.ToString());
 				clickURL = promo["click_url"].ToString();
                 yield return wwwUrl;
-                // Set only after the in-game image request has finished.
-                bUrlLoad = true;
+                // Set only after the in-game image request has finished, and only if it succeeded.
+                bUrlLoad = wwwUrl.error == null;
 		}	
 	}
 
@@ -168,7 +168,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
                     if (result != null)
                     {
                         int newFreq = GameConstants.INTERSTITIAL_FREQUENCY;
-                        if (result["interstitial_freq "] != null)
+                        if (result.ContainsKey("interstitial_freq ") && result["interstitial_freq "] != null)
                         {
 
                             bool isInt = int.TryParse(result["interstitial_freq "].ToString().Trim(), out newFreq);
@@ -181,6 +181,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
                             }
                         }
                     }
+					bUrlLoad = false;
 					wwwUrl = new WWW (promo ["image_url"].ToString ());
 
 					//PROMO ONE
@@ -201,7 +202,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 					print (campaign);
 					clickURL = promo ["click_url"].ToString ();
 					yield return wwwUrl;
-					bUrlLoad = true;
+					bUrlLoad = wwwUrl.error == null;
 				}	
 			}
 	}

@@ -14,7 +14,7 @@ public class LevelEnd : MonoBehaviour {
 
 	public AudioClip winAudio,loseAudio,flashAudio;
 
-	private GameObject social,sharing;
+	public GameObject social,sharing;
 	private static int endCounter = 0;
 	public GameObject galleryImage;
 	public RawImage screenshotImage;
@@ -924,7 +924,7 @@ public class LevelEnd : MonoBehaviour {
 	{
 		Dictionary<string, string> eventData = new Dictionary<string, string>();
 		eventData.Add("Tapped in","Level End Screen");
-		FlurryHelper.LogEvent("Achievements");
+		FlurryHelper.LogEvent("Achievements", eventData);
 		// When the player is not signed in, sign-in runs first. Achievements are shown only if it
 		// succeeds.
 		if(GameServicesHelper.isAuthenticated())

@@ -54,7 +54,7 @@ public class LevelSelectNew : MonoBehaviour
         if (GameConstants.lastPlayedLevel < 30 && Application.loadedLevelName == "LevelSelection")
         {
             counter = GameConstants.lastPlayedLevel / 5;
-            if (GameConstants.lastPlayedLevel > 3)
+            if (GameConstants.lastPlayedLevel > 4)
             {
                 RefreshDots();
                 leftButton.gameObject.SetActive(true);
@@ -76,7 +76,7 @@ public class LevelSelectNew : MonoBehaviour
                 GameConstants.lastPlayedLevelSummer = 30;
             counter = (GameConstants.lastPlayedLevelSummer - 30) / 5;
 
-            if (GameConstants.lastPlayedLevelSummer > 33)
+            if (GameConstants.lastPlayedLevelSummer > 34)
             {
                 RefreshDots();
                 leftButton.gameObject.SetActive(true);
@@ -97,7 +97,7 @@ public class LevelSelectNew : MonoBehaviour
                 GameConstants.lastPlayedLevelWinter = 50;
             counter = (GameConstants.lastPlayedLevelWinter - 50) / 5;
 
-            if (GameConstants.lastPlayedLevelWinter > 53)
+            if (GameConstants.lastPlayedLevelWinter > 54)
             {
                 RefreshDots();
                 leftButton.gameObject.SetActive(true);

@@ -41,7 +41,7 @@ public class LevelSelection : MonoBehaviour
 
     UnityEngine.UI.Button rArrow, lArrow;                                           
 
-    GameObject social, sharing;                                      
+    public GameObject social, sharing;                                      
 
     /// <summary>
     /// Static flag that is set before this scene loads. Start reads it once and clears it, so the

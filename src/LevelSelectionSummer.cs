@@ -44,8 +44,8 @@ public class LevelSelectionSummer : MonoBehaviour {
     UnityEngine.UI.Button rArrow;
     UnityEngine.UI.Button lArrow;
 
-    GameObject social;
-    GameObject sharing;
+    public GameObject social;
+    public GameObject sharing;
 
     /// <summary>
     /// Read once in Start and then cleared, so the level store opens only on the next load after it

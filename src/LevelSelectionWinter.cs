@@ -52,8 +52,8 @@ public class LevelSelectionWinter : MonoBehaviour{
 	private UnityEngine.UI.Button rArrow;
 	private UnityEngine.UI.Button lArrow;
 
-	private GameObject social;
-	private GameObject sharing;
+	public GameObject social;
+	public GameObject sharing;
 	
 	/// <summary>
 	/// Static, so another scene can set it before this one loads. Start acts on it once and then

@@ -110,6 +110,7 @@ public class ChapterTests : GameTest
 		ChapterSelection chapters = Chapters();
 		Assert.StartsWith("Bereit für mehr Spaß", chapters.storyTextSchool.text);
 		Assert.StartsWith("Baby, wir sind so gonna", chapters.storyTextSummer.text);
+		Assert.StartsWith("Brr…Es ist die schneereichste", chapters.storyTextWinter.text);
 	}
 
 	[Fact]

@@ -81,6 +81,22 @@ public class LevelBookTests : GameTest
 	}
 
 	[Fact]
+	public void EachBooksShareButtonOpensTheSocialPanelAndItsCloseButtonShutsIt()
+	{
+		Boot();
+		foreach (string book in new[] { "LevelSelection", "LevelSelectionSummer", "LevelSelectionWinter" })
+		{
+			Open(book);
+			Host.Tap(GameObject.Find("Sharing/Open"));
+			Assert.Null(GameObject.Find("Sharing"));
+			Host.Tap(GameObject.Find("Social/Close"));
+			Assert.Null(GameObject.Find("Social"));
+			Assert.NotNull(GameObject.Find("Sharing"));
+		}
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void ALockedLevelOpensTheUnlockPanelInsteadOfLoadingAndStopsSwipes()
 	{
 		Boot();

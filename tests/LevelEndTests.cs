@@ -96,6 +96,11 @@ public class LevelEndTests : GameTest
 		Assert.Equal(-1, LevelData.levels[31].Stars);
 		Assert.True(LevelData.levels[32].Unlocked);
 
+		Host.Tap(GameObject.Find("Sharing/Open"));
+		Assert.NotNull(GameObject.Find("Social/Close"));
+		Assert.Null(GameObject.Find("Sharing"));
+		Assert.True(Logged("Share"));
+
 		Escape();
 		Assert.Equal("LevelSelectionSummer", Application.loadedLevelName);
 	}

@@ -54,6 +54,11 @@ public class PromoTests : GameTest
 		Open("Intro");
 		Assert.True(Host.RunUntil(() => Inters_YoyoImageCache.campaign == "spring_sale", 10));
 		Assert.Equal(20, GameConstants.dynamicHint);
+
+		server.promoJson = server.promoJson.Replace("spring_sale", "autumn_sale").Replace("\"interstitial_freq \"", "\"unused\"");
+		Open("ChapterSelection");
+		Assert.True(Host.RunUntil(() => Inters_YoyoImageCache.campaign == "autumn_sale", 10));
+		Assert.Equal(4, GameConstants.INTERSTITIAL_FREQUENCY);
 	}
 
 	[Fact]
@@ -65,6 +70,11 @@ public class PromoTests : GameTest
 		Boot();
 		Assert.Equal(3, GameConstants.INTERSTITIAL_FREQUENCY);
 		Assert.Equal(12, GameConstants.dynamicHint);
+		Assert.True(Inters_YoyoImageCache.bUrlLoad);
+
+		server.promoJson = config.Replace("\"interstitial_freq \"", "\"unused\"");
+		Relaunch();
+		Assert.Equal(3, GameConstants.INTERSTITIAL_FREQUENCY);
 		Assert.True(Inters_YoyoImageCache.bUrlLoad);
 
 		server.promoJson = config.Replace("\"extras\"", "\"bonus\"");

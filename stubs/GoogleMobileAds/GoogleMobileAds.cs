@@ -71,5 +71,11 @@ namespace GoogleMobileAds.Api {
 			shown = false;
 			Debug.Log("[AdMob] Hide " + adUnitId);
 		}
+
+		public void Destroy() {
+			loaded = false;
+			shown = false;
+			Debug.Log("[AdMob] Destroy " + adUnitId);
+		}
 	}
 }
