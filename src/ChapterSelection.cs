@@ -120,7 +120,7 @@ public class ChapterSelection : MonoBehaviour {
 			storyTextWinter.text="Brr…C'est la période la plus enneigée et la plus joyeuse de l'année !\nJ'ai tellement hâte des fêtes et du\ncamp d'hiver que nous avons prévu avec les garçons !";
 		}else if(Application.systemLanguage==SystemLanguage.Spanish)
 		{
-			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y\nelcampamento invernal que hemos planeado con los chicos!";
+			storyTextWinter.text="Brr…¡Es la época con más nieve y más feliz del año!\nEstoy encantada con esta temporada festiva y el\ncampamento invernal que hemos planeado con los chicos!";
 		}
 		else if(Application.systemLanguage==SystemLanguage.Italian)
 		{
