@@ -69,7 +69,7 @@ public class AdManager : MonoBehaviour {
 			// The thin banner loads now but stays hidden until ShowThinBanner.
 			if(bannerView != null)
 				bannerView.Destroy();
-			bannerView = new BannerView(GameConstants.ADMOB_THIN_BANNER.ToString(), AdSize.SmartBanner, AdPosition.Top );
+			bannerView = new BannerView(GameConstants.ADMOB_THIN_BANNER, AdSize.SmartBanner, AdPosition.Top );
 			Debug.Log ("BANNER VIEW HERE---" + bannerView);
 			AdRequest request = new AdRequest.Builder().Build();
 			bannerView.LoadAd(request);

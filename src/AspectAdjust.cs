@@ -45,7 +45,7 @@ public class AspectAdjust : MonoBehaviour {
 		float num = a - b;
 		// A squared difference of at most 0.00001 allows a ratio within about 0.0032 of the
 		// target.
-		if (((float)num * num) <= 0.00001f) {
+		if ((num * num) <= 0.00001f) {
 			return true;
 		} else {
 			return false;

@@ -662,7 +662,7 @@ public class Game : MonoBehaviour {
         if (mod != 1)
         {
             ItemData itmVal = ItemData.items[mod][itm];
-            dressSpriteObjs[mod].transform.localPosition = itmVal.position;
+            dressSpriteObjs[mod].localPosition = itmVal.position;
 
             dressSpriteObjs[mod].GetComponent<SpriteRenderer>().sprite = spriteImgs[mod][itm];
             if (mod == 0)
@@ -765,9 +765,9 @@ public class Game : MonoBehaviour {
     {
         Dictionary<string,string> flurryParams = new Dictionary<string, string>();
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
-        flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier.ToString());
+        flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier);
         flurryParams.Add("No of Hints",GameConstants.dynamicHint.ToString());
-        flurryParams.Add("Price of Pack",GameConstants.costOf10Hints.ToString());
+        flurryParams.Add("Price of Pack",GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", flurryParams);
         // Only reachability is checked here; the outcome of the purchase arrives through the
         // callback.
@@ -790,9 +790,9 @@ public class Game : MonoBehaviour {
     {
         Dictionary<string,string> flurryParams = new Dictionary<string, string>();
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
-        flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier.ToString());
+        flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier);
         flurryParams.Add("No of Hints",GameConstants.dynamicHint1.ToString());
-        flurryParams.Add("Price of Pack",GameConstants.costOf40Hints.ToString());
+        flurryParams.Add("Price of Pack",GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", flurryParams);
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
@@ -810,7 +810,7 @@ public class Game : MonoBehaviour {
         {
             Dictionary<string,string> flurryParams = new Dictionary<string, string>();
             flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
-            flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier.ToString());
+            flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier);
             FlurryHelper.LogEvent("Get No Ads",flurryParams );
             StoreManager.MakePurchase(GameConstants.REMOVE_ADS, OnPurchaseDoneAdFree);
         }
@@ -1007,7 +1007,7 @@ public class Game : MonoBehaviour {
             {
                 Dictionary<string, string> flurryParams1 = new Dictionary<string, string>();
                 flurryParams1.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-                flurryParams1.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+                flurryParams1.Add("User ID", SystemInfo.deviceUniqueIdentifier);
                 FlurryHelper.LogEvent("Hint exhaust", flurryParams1);
 
                 if (levelNum >= 0 && levelNum <= 29)
@@ -1116,9 +1116,9 @@ public class Game : MonoBehaviour {
         Dictionary<string,string> flurryParams = new Dictionary<string, string>();
 
         flurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         flurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        flurryParams.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        flurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", flurryParams);
 
         if (success)
@@ -1134,9 +1134,9 @@ public class Game : MonoBehaviour {
         Dictionary<string, string> flurryParams = new Dictionary<string, string>();
 
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
-        flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         flurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        flurryParams.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        flurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", flurryParams);
 
 		if (success)

@@ -13,7 +13,7 @@ public class Inter_YoyoHeadImage : MonoBehaviour {
 
 		}
 		else {
-			yoyoObject.gameObject.SetActive(false);	
+			yoyoObject.SetActive(false);	
 		}
 	}
 }

@@ -116,8 +116,8 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 				campaign = promo["campaign"].ToString( );
 				print (campaign);
 				print ("CAPAIGN TWO---" + promoCampaign1);
-				print ("CAPAIGN ONE---" + promoCampaign2.ToString());
-				print ("kiiiiiiiiiiiiiiip---" + promoCampaign3.ToString());
+				print ("CAPAIGN ONE---" + promoCampaign2);
+				print ("kiiiiiiiiiiiiiiip---" + promoCampaign3);
 				clickURL = promo["click_url"].ToString();
                 yield return wwwUrl;
                 // Set only after the in-game image request has finished, and only if it succeeded.

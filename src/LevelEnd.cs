@@ -172,7 +172,7 @@ public class LevelEnd : MonoBehaviour {
 			levelWinMiniScreen.SetActive(true);
 			FlurryHelper.LogEvent("Win Plays");
 			// One star always shows child 0. Two stars add child 3, and three stars add child 4.
-			Transform stars = winBG.GetChild(0).FindChild("Stars").transform;
+			Transform stars = winBG.GetChild(0).FindChild("Stars");
 			stars.GetChild(0).gameObject.SetActive(true);
 			if(Game.stars > 1)
 				stars.GetChild(3).gameObject.SetActive(true);
@@ -363,21 +363,21 @@ public class LevelEnd : MonoBehaviour {
 
 			ItemData iData = ItemData.items[i][Game.selDresses[i]];
 
-			dressSpriteObjs[i].GetComponent<SpriteRenderer>().sprite = (Sprite)Game.spriteImgs[i][Game.selDresses[i]];
+			dressSpriteObjs[i].GetComponent<SpriteRenderer>().sprite = Game.spriteImgs[i][Game.selDresses[i]];
 			dressSpriteObjs[i].localPosition = iData.position;
 			if(i==0)
 				innerTop.SetActive(false);
 			if(i==0)
 			{
 				Transform tempHair = girl.FindChild("Hair");
-				tempHair.GetComponent<SpriteRenderer>().sprite = (Sprite)Game.hair[Game.selDresses[i]];
+				tempHair.GetComponent<SpriteRenderer>().sprite = Game.hair[Game.selDresses[i]];
 				tempHair.localPosition = iData.subItems[0].position;
 				// Front hair uses subItems[0]. Back hair is set only when the item has a second
 				// sub item.
 				if(iData.subItems.Count > 1)
 				{
 					tempHair = girl.FindChild("HairBack");
-					tempHair.GetComponent<SpriteRenderer>().sprite = (Sprite)Game.hairBack[Game.selDresses[i]];
+					tempHair.GetComponent<SpriteRenderer>().sprite = Game.hairBack[Game.selDresses[i]];
 					tempHair.localPosition = iData.subItems[1].position;
 				}
 			}
@@ -391,13 +391,13 @@ public class LevelEnd : MonoBehaviour {
 			Transform tempAccSunglass = girl.Find ("Accessories/Sunglasses");
 			// The sub item order is fixed: 0 is the hand, 1 the head and 2 the sunglasses. An
 			// accessory item needs at least three sub items.
-			tempAccHand.GetComponent<SpriteRenderer>().sprite = (Sprite)Game.accHand[Game.selDresses[1]];
+			tempAccHand.GetComponent<SpriteRenderer>().sprite = Game.accHand[Game.selDresses[1]];
 			tempAccHand.localPosition = iData.subItems[0].position;
 
-			tempAccHead.GetComponent<SpriteRenderer>().sprite = (Sprite)Game.accHead[Game.selDresses[1]];
+			tempAccHead.GetComponent<SpriteRenderer>().sprite = Game.accHead[Game.selDresses[1]];
 			tempAccHead.localPosition = iData.subItems[1].position;
 
-			tempAccSunglass.GetComponent<SpriteRenderer>().sprite = (Sprite)Game.accSunglasses[Game.selDresses[1]];
+			tempAccSunglass.GetComponent<SpriteRenderer>().sprite = Game.accSunglasses[Game.selDresses[1]];
 			tempAccSunglass.localPosition = iData.subItems[2].position;
 		}
 	}

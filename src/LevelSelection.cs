@@ -340,9 +340,9 @@ public class LevelSelection : MonoBehaviour
     {
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", FlurryParams);
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -363,9 +363,9 @@ public class LevelSelection : MonoBehaviour
     {
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", FlurryParams);
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -413,7 +413,7 @@ public class LevelSelection : MonoBehaviour
         {
             Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
             FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-            FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+            FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
             FlurryHelper.LogEvent("Get No Ads", FlurryParams);
             StoreManager.MakePurchase(GameConstants.REMOVE_ADS, OnPurchaseDone);
         }
@@ -568,9 +568,9 @@ public class LevelSelection : MonoBehaviour
     {
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", FlurryParams);
         if (success)
             StartCoroutine(AfterPurchase());
@@ -580,9 +580,9 @@ public class LevelSelection : MonoBehaviour
     {
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", FlurryParams);
         if (success)
             StartCoroutine(AfterPurchase());

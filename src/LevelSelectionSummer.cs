@@ -350,9 +350,9 @@ public class LevelSelectionSummer : MonoBehaviour {
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         dict.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        dict.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        dict.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", dict);
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
@@ -371,9 +371,9 @@ public class LevelSelectionSummer : MonoBehaviour {
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         dict.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        dict.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        dict.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", dict);
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
@@ -414,7 +414,7 @@ public class LevelSelectionSummer : MonoBehaviour {
         {
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-            dict.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+            dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
             FlurryHelper.LogEvent("Get No Ads", dict);
             StoreManager.MakePurchase(GameConstants.REMOVE_ADS, OnPurchaseDone);
         }
@@ -554,9 +554,9 @@ public class LevelSelectionSummer : MonoBehaviour {
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         dict.Add("No of Hints", GameConstants.dynamicHint.ToString());
-        dict.Add("Price of Pack", GameConstants.costOf10Hints.ToString());
+        dict.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", dict);
         if (success)
             StartCoroutine(AfterPurchase());
@@ -566,9 +566,9 @@ public class LevelSelectionSummer : MonoBehaviour {
     {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+        dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
         dict.Add("No of Hints", GameConstants.dynamicHint1.ToString());
-        dict.Add("Price of Pack", GameConstants.costOf40Hints.ToString());
+        dict.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", dict);
         if (success)
             StartCoroutine(AfterPurchase());

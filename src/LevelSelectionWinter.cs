@@ -315,9 +315,9 @@ public class LevelSelectionWinter : MonoBehaviour{
 	public void Buy10Hints()	{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
 		dict.Add ("No of Hints", GameConstants.dynamicHint.ToString());
-		dict.Add ("Price of Pack", GameConstants.costOf10Hints.ToString());
+		dict.Add ("Price of Pack", GameConstants.costOf10Hints);
 		FlurryHelper.LogEvent ("Get Hint Pack 1", dict);
 		// Purchases need connectivity. itemToPurchase is kept so BuyWithStore can buy the same
 		// item again.
@@ -337,9 +337,9 @@ public class LevelSelectionWinter : MonoBehaviour{
 	public void Buy40Hints()	{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
 		dict.Add ("No of Hints", GameConstants.dynamicHint1.ToString());
-		dict.Add ("Price of Pack", GameConstants.costOf40Hints.ToString());
+		dict.Add ("Price of Pack", GameConstants.costOf40Hints);
 		FlurryHelper.LogEvent ("Get Hint Pack 2", dict);
 		if(Application.internetReachability!=NetworkReachability.NotReachable)
 		{
@@ -376,7 +376,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 		{
 			Dictionary<string, string> dict = new Dictionary<string, string>();
 			dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-			dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+			dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
 			FlurryHelper.LogEvent ("Get No Ads", dict);
 			StoreManager.MakePurchase(GameConstants.REMOVE_ADS, OnPurchaseDone);
 		}
@@ -515,9 +515,9 @@ public class LevelSelectionWinter : MonoBehaviour{
 	void OnHintPurchaseDone(bool success) {
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
 		dict.Add ("No of Hints", GameConstants.dynamicHint.ToString());
-		dict.Add ("Price of Pack", GameConstants.costOf10Hints.ToString());
+		dict.Add ("Price of Pack", GameConstants.costOf10Hints);
 		FlurryHelper.LogEvent ("Buy Hint Pack 1", dict);
 		
 		if(success) {
@@ -528,9 +528,9 @@ public class LevelSelectionWinter : MonoBehaviour{
 	void OnHint40PurchaseDone(bool success) {
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
 		dict.Add ("No of Hints", GameConstants.dynamicHint1.ToString());
-		dict.Add ("Price of Pack", GameConstants.costOf40Hints.ToString());
+		dict.Add ("Price of Pack", GameConstants.costOf40Hints);
 		FlurryHelper.LogEvent ("Buy Hint Pack 2", dict);
 		
 		if(success) {

@@ -84,7 +84,7 @@ public class StoreManager
             Debug.Log("REMOVE ADS purchased--");
             System.Collections.Generic.Dictionary<string, string> param = new System.Collections.Generic.Dictionary<string, string>();
             param.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-            param.Add("User ID", SystemInfo.deviceUniqueIdentifier.ToString());
+            param.Add("User ID", SystemInfo.deviceUniqueIdentifier);
             FlurryHelper.LogEvent("Buy No Ads", param);
             GameConstants.isAdFree = true;
             PlayerPrefs.SetInt("AdFree", 1);
