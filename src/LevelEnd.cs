@@ -759,15 +759,6 @@ public class LevelEnd : MonoBehaviour {
 				GameServicesHelper.UnlockAchievement(GameConstants.Cool_Camper);
 			}
 		}
-		int total;
-		int stars;
-		total = 0;
-		stars = 0;
-
-		foreach(LevelData item in LevelData.levels){
-			stars = stars + item.Stars;
-		}
-
 		print("TOTAL STARS HERE---"+StarCount.totalCount);
 		// These checks use exact equality. The unlock fires on the end screen where the total is
 		// exactly 60, not when it goes past 60.
@@ -775,15 +766,6 @@ public class LevelEnd : MonoBehaviour {
 		{
 			GameServicesHelper.UnlockAchievement(GameConstants.Summer_Star);
 			
-		}
-
-		
-		total = 0;
-		stars = 0;
-		int count = 0;
-		foreach(LevelData item in LevelData.levels){
-			stars = stars + item.Stars;
-			count++;
 		}
 
 		int count1 = 0;
@@ -811,14 +793,6 @@ public class LevelEnd : MonoBehaviour {
 		if(StarCount.WinterStarsCount == 60)
 		{
 			GameServicesHelper.UnlockAchievement(GameConstants.Star_Studded);
-		}
-		
-		total = 0;
-		stars = 0;
-		
-		count = 0;
-		foreach(LevelData item in LevelData.levels){
-			stars = stars + item.Stars;
 		}
 		if(StarCount.totalCount == 30)
 		{

@@ -29,8 +29,6 @@ public class PositionPrinter : MonoBehaviour {
 		if(File.Exists("names.txt"))
 		{
 			print("File exist");
-			//set the line
-			string line = string.Empty;
 
 			string theContents = File.ReadAllText("names.txt");
 			curText = theContents.Split(':');

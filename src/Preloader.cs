@@ -88,12 +88,10 @@ public class Preloader : MonoBehaviour {
 	/// x/y/z, and children 3 onward are sub-items.
 	/// </summary>
 	void ParseItemData(){
-		DateTime time = System.DateTime.Now;
-		print (time.Ticks);
+		print (System.DateTime.Now.Ticks);
 		XmlDocument xmlDoc = new XmlDocument ();
 		xmlDoc.LoadXml (itemData.text);
-		System.DateTime time1 = System.DateTime.Now;
-		print (time1.Ticks);
+		print (System.DateTime.Now.Ticks);
 		ItemData.items = new List<Dictionary<string, ItemData>> ();
 
 		for (int i = 0; i < xmlDoc.ChildNodes [0].ChildNodes.Count; i++) {
