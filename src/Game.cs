@@ -738,18 +738,18 @@ public class Game : MonoBehaviour {
         storePanel.SetActive(true);
         emptyClip.SetActive(true);
         // A pack size of 0 falls back to its fixed label, 10 or 40.
-        if (GameConstants.dynamicHint != 0)
+        if (GameConstants.dynamicHint10 != 0)
         {
-            purchaseTextOne.text = GameConstants.dynamicHint.ToString();
+            purchaseTextOne.text = GameConstants.dynamicHint10.ToString();
         }
         else
         {
             purchaseTextOne.text = "10";
         }
 
-        if (GameConstants.dynamicHint1 != 0)
+        if (GameConstants.dynamicHint40 != 0)
         {
-            purchaseTextTwo.text = GameConstants.dynamicHint1.ToString();
+            purchaseTextTwo.text = GameConstants.dynamicHint40.ToString();
         }
         else
         {
@@ -766,7 +766,7 @@ public class Game : MonoBehaviour {
         Dictionary<string,string> flurryParams = new Dictionary<string, string>();
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
         flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier);
-        flurryParams.Add("No of Hints",GameConstants.dynamicHint.ToString());
+        flurryParams.Add("No of Hints",GameConstants.dynamicHint10.ToString());
         flurryParams.Add("Price of Pack",GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", flurryParams);
         // Only reachability is checked here; the outcome of the purchase arrives through the
@@ -791,7 +791,7 @@ public class Game : MonoBehaviour {
         Dictionary<string,string> flurryParams = new Dictionary<string, string>();
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
         flurryParams.Add("User ID",SystemInfo.deviceUniqueIdentifier);
-        flurryParams.Add("No of Hints",GameConstants.dynamicHint1.ToString());
+        flurryParams.Add("No of Hints",GameConstants.dynamicHint40.ToString());
         flurryParams.Add("Price of Pack",GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", flurryParams);
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -1117,7 +1117,7 @@ public class Game : MonoBehaviour {
 
         flurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        flurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        flurryParams.Add("No of Hints", GameConstants.dynamicHint10.ToString());
         flurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", flurryParams);
 
@@ -1135,7 +1135,7 @@ public class Game : MonoBehaviour {
 
         flurryParams.Add("GamePlay",PlayerPrefs.GetInt("GamePlay").ToString());
         flurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        flurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        flurryParams.Add("No of Hints", GameConstants.dynamicHint40.ToString());
         flurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", flurryParams);
 

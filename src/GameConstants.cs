@@ -17,8 +17,8 @@ public class GameConstants {
 	/// <summary>
 	/// Hints in the small and the large pack. Fields, because the promo config writes them with out.
 	/// </summary>
-	public static int dynamicHint = 10;
-	public static int dynamicHint1 = 40;
+	public static int dynamicHint10 = 10;
+	public static int dynamicHint40 = 40;
 
 	public static bool isAdFree = false;
 	// The rate-us reward and the VIP sign-up are read back from the prefs their handlers write, so

@@ -62,10 +62,10 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 					if (result != null && dynamicPurchases["H1"] != null) {
 						// TryParse writes 0 into the target when the text is not a number, so a
 						// bad H1 or H2 resets the hint value to 0.
-						int.TryParse (dynamicPurchases ["H1"].ToString ().Trim (), out GameConstants.dynamicHint);
+						int.TryParse (dynamicPurchases ["H1"].ToString ().Trim (), out GameConstants.dynamicHint10);
 					}
 					if (result != null && dynamicPurchases["H2"] != null) {
-						int.TryParse (dynamicPurchases ["H2"].ToString ().Trim (), out GameConstants.dynamicHint1);
+						int.TryParse (dynamicPurchases ["H2"].ToString ().Trim (), out GameConstants.dynamicHint40);
 					}
 
 					print ("CAPAIGN TWO---" + dynamicPurchases ["H1"]);
@@ -155,14 +155,14 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 					var dynamicPurchases = result ["extras"] as Dictionary<string,object>;
 					// A bad H1 or H2 also resets the hint value to 0 here.
 					if (result != null && dynamicPurchases ["H1"] != null) {
-						int.TryParse (dynamicPurchases ["H1"].ToString ().Trim (), out GameConstants.dynamicHint);
+						int.TryParse (dynamicPurchases ["H1"].ToString ().Trim (), out GameConstants.dynamicHint10);
 					}
 					if (result != null && dynamicPurchases ["H2"] != null) {
-						int.TryParse (dynamicPurchases ["H2"].ToString ().Trim (), out GameConstants.dynamicHint1);
+						int.TryParse (dynamicPurchases ["H2"].ToString ().Trim (), out GameConstants.dynamicHint40);
 					}
 
-					print ("CAPAIGN TWO---" + GameConstants.dynamicHint1);
-					print ("CAPAIGN ONE---" +GameConstants.dynamicHint);
+					print ("CAPAIGN TWO---" + GameConstants.dynamicHint40);
+					print ("CAPAIGN ONE---" +GameConstants.dynamicHint10);
 
                     //Interstitial freq
                     if (result != null)

@@ -231,17 +231,17 @@ public class LevelSelectNew : MonoBehaviour
         FlurryHelper.LogEvent("Store Accessed");
         levelSelectPanel.SetActive(false);
         storePanel.SetActive(true);
-        if (GameConstants.dynamicHint != 0)
+        if (GameConstants.dynamicHint10 != 0)
         {
-            purchaseTextOne.text = GameConstants.dynamicHint.ToString();
+            purchaseTextOne.text = GameConstants.dynamicHint10.ToString();
         }
         else
         {
             purchaseTextOne.text = "10";
         }
-        if (GameConstants.dynamicHint1 != 0)
+        if (GameConstants.dynamicHint40 != 0)
         {
-            purchaseTextTwo.text = GameConstants.dynamicHint1.ToString();
+            purchaseTextTwo.text = GameConstants.dynamicHint40.ToString();
         }
         else
         {

@@ -341,7 +341,7 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint10.ToString());
         FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", FlurryParams);
 
@@ -364,7 +364,7 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint40.ToString());
         FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", FlurryParams);
 
@@ -569,7 +569,7 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint40.ToString());
         FlurryParams.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", FlurryParams);
         if (success)
@@ -581,7 +581,7 @@ public class LevelSelection : MonoBehaviour
         Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
         FlurryParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         FlurryParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        FlurryParams.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        FlurryParams.Add("No of Hints", GameConstants.dynamicHint10.ToString());
         FlurryParams.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", FlurryParams);
         if (success)

@@ -351,7 +351,7 @@ public class LevelSelectionSummer : MonoBehaviour {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        dict.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        dict.Add("No of Hints", GameConstants.dynamicHint10.ToString());
         dict.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Get Hint Pack 1", dict);
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -372,7 +372,7 @@ public class LevelSelectionSummer : MonoBehaviour {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        dict.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        dict.Add("No of Hints", GameConstants.dynamicHint40.ToString());
         dict.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Get Hint Pack 2", dict);
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -555,7 +555,7 @@ public class LevelSelectionSummer : MonoBehaviour {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        dict.Add("No of Hints", GameConstants.dynamicHint.ToString());
+        dict.Add("No of Hints", GameConstants.dynamicHint10.ToString());
         dict.Add("Price of Pack", GameConstants.costOf10Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 1", dict);
         if (success)
@@ -567,7 +567,7 @@ public class LevelSelectionSummer : MonoBehaviour {
         Dictionary<string, string> dict = new Dictionary<string, string>();
         dict.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
         dict.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-        dict.Add("No of Hints", GameConstants.dynamicHint1.ToString());
+        dict.Add("No of Hints", GameConstants.dynamicHint40.ToString());
         dict.Add("Price of Pack", GameConstants.costOf40Hints);
         FlurryHelper.LogEvent("Buy Hint Pack 2", dict);
         if (success)

@@ -316,7 +316,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
 		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
-		dict.Add ("No of Hints", GameConstants.dynamicHint.ToString());
+		dict.Add ("No of Hints", GameConstants.dynamicHint10.ToString());
 		dict.Add ("Price of Pack", GameConstants.costOf10Hints);
 		FlurryHelper.LogEvent ("Get Hint Pack 1", dict);
 		// Purchases need connectivity. itemToPurchase is kept so BuyWithStore can buy the same
@@ -338,7 +338,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
 		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
-		dict.Add ("No of Hints", GameConstants.dynamicHint1.ToString());
+		dict.Add ("No of Hints", GameConstants.dynamicHint40.ToString());
 		dict.Add ("Price of Pack", GameConstants.costOf40Hints);
 		FlurryHelper.LogEvent ("Get Hint Pack 2", dict);
 		if(Application.internetReachability!=NetworkReachability.NotReachable)
@@ -516,7 +516,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
 		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
-		dict.Add ("No of Hints", GameConstants.dynamicHint.ToString());
+		dict.Add ("No of Hints", GameConstants.dynamicHint10.ToString());
 		dict.Add ("Price of Pack", GameConstants.costOf10Hints);
 		FlurryHelper.LogEvent ("Buy Hint Pack 1", dict);
 		
@@ -529,7 +529,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add ("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
 		dict.Add ("User ID", SystemInfo.deviceUniqueIdentifier);
-		dict.Add ("No of Hints", GameConstants.dynamicHint1.ToString());
+		dict.Add ("No of Hints", GameConstants.dynamicHint40.ToString());
 		dict.Add ("Price of Pack", GameConstants.costOf40Hints);
 		FlurryHelper.LogEvent ("Buy Hint Pack 2", dict);
 		

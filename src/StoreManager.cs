@@ -59,7 +59,7 @@ public class StoreManager
         if (id == GameConstants.HINT_PACK_10)
         {
             Debug.Log("HINT_PACK_10 purchased");
-            SaveData.HintCount += GameConstants.dynamicHint;
+            SaveData.HintCount += GameConstants.dynamicHint10;
             PlayerPrefs.SetInt("AdFree", 1);
             PlayerPrefs.Save();
             if (LevelSelectNew.level != null)
@@ -70,7 +70,7 @@ public class StoreManager
         else if (id == GameConstants.HINT_PACK_40)
         {
             Debug.Log("HINT_PACK_40 purchased");
-            SaveData.HintCount += GameConstants.dynamicHint1;
+            SaveData.HintCount += GameConstants.dynamicHint40;
             GameConstants.isAdFree = true;
             PlayerPrefs.SetInt("AdFree", 1);
             PlayerPrefs.Save();

@@ -10,8 +10,8 @@ public class PromoTests : GameTest
 	{
 		GameServer server = StartServer();
 		Boot();
-		Assert.Equal(12, GameConstants.dynamicHint);
-		Assert.Equal(45, GameConstants.dynamicHint1);
+		Assert.Equal(12, GameConstants.dynamicHint10);
+		Assert.Equal(45, GameConstants.dynamicHint40);
 		Assert.Equal(4, GameConstants.INTERSTITIAL_FREQUENCY);
 		Assert.True(Inters_YoyoImageCache.bUrlLoad);
 		Assert.Equal("winter_sale", Inters_YoyoImageCache.campaign);
@@ -53,7 +53,7 @@ public class PromoTests : GameTest
 		GameConstants.gamesPlayed = 4;
 		Open("Intro");
 		Assert.True(Host.RunUntil(() => Inters_YoyoImageCache.campaign == "spring_sale", 10));
-		Assert.Equal(20, GameConstants.dynamicHint);
+		Assert.Equal(20, GameConstants.dynamicHint10);
 
 		server.promoJson = server.promoJson.Replace("spring_sale", "autumn_sale").Replace("\"interstitial_freq \"", "\"unused\"");
 		Open("ChapterSelection");
@@ -69,7 +69,7 @@ public class PromoTests : GameTest
 		server.promoJson = config.Replace("\"interstitial_freq \": \"4\"", "\"interstitial_freq \": \"four\"");
 		Boot();
 		Assert.Equal(3, GameConstants.INTERSTITIAL_FREQUENCY);
-		Assert.Equal(12, GameConstants.dynamicHint);
+		Assert.Equal(12, GameConstants.dynamicHint10);
 		Assert.True(Inters_YoyoImageCache.bUrlLoad);
 
 		server.promoJson = config.Replace("\"interstitial_freq \"", "\"unused\"");
@@ -80,6 +80,6 @@ public class PromoTests : GameTest
 		server.promoJson = config.Replace("\"extras\"", "\"bonus\"");
 		Relaunch();
 		Assert.False(Inters_YoyoImageCache.bUrlLoad);
-		Assert.Equal(10, GameConstants.dynamicHint);
+		Assert.Equal(10, GameConstants.dynamicHint10);
 	}
 }

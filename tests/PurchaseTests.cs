@@ -10,8 +10,8 @@ public class PurchaseTests : GameTest
 	[Fact]
 	public void LevelStoreGrantsHintsAndAdFreeOnlyForAPaidAnswer()
 	{
-		GameConstants.dynamicHint = 15;
-		GameConstants.dynamicHint1 = 25;
+		GameConstants.dynamicHint10 = 15;
+		GameConstants.dynamicHint40 = 25;
 		SaveData.HintCount = 0;
 		Boot();
 		Open("LevelSelection");
@@ -63,7 +63,7 @@ public class PurchaseTests : GameTest
 	[Fact]
 	public void SchoolBookTenPackLogsItsSizeAndPriceAndBuyWithStoreBuysItAgain()
 	{
-		GameConstants.dynamicHint = 15;
+		GameConstants.dynamicHint10 = 15;
 		Boot();
 		Open("LevelSelection");
 		var book = Host.Find<LevelSelection>();
@@ -94,7 +94,7 @@ public class PurchaseTests : GameTest
 	[Fact]
 	public void SummerAndWinterBooksSellTheBigPackAndRefuseOffline()
 	{
-		GameConstants.dynamicHint1 = 25;
+		GameConstants.dynamicHint40 = 25;
 		Boot();
 		int expected = SaveData.HintCount;
 		foreach (string scene in new[] { "LevelSelectionSummer", "LevelSelectionWinter" })
