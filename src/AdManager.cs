@@ -153,7 +153,7 @@ public class AdManager : MonoBehaviour {
 		MoPubManager.onAdFailedEvent -= HandleonAdFailedEvent;
 	}
 
-	static void HandleonAdLoadedEvent(float f) {
+	static void HandleonAdLoadedEvent(float height) {
 		Debug.Log("Banner Loaded");
 		MoPubManager.onAdLoadedEvent  -= HandleonAdLoadedEvent;
 		MoPubManager.onAdFailedEvent -= HandleonAdFailedEvent;
@@ -165,7 +165,7 @@ public class AdManager : MonoBehaviour {
 		}
 	}
 	
-	void OnAdLoaded(float abc) {
+	void OnAdLoaded(float height) {
 		if(Application.loadedLevelName == "Intro" || Application.loadedLevelName == "Preloader" ) {
 			if(!GameConstants.isAdFree)
 			{

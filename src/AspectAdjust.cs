@@ -42,10 +42,10 @@ public class AspectAdjust : MonoBehaviour {
 		}
 	}
 	static bool IsApproxEqual (float a, float b) {
-		float num = a - b;
+		float diff = a - b;
 		// A squared difference of at most 0.00001 allows a ratio within about 0.0032 of the
 		// target.
-		if ((num * num) <= 0.00001f) {
+		if ((diff * diff) <= 0.00001f) {
 			return true;
 		} else {
 			return false;

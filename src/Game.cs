@@ -1005,22 +1005,22 @@ public class Game : MonoBehaviour {
             GameObject.Find("GameArea/GameUI/BtnHints").SendMessage("HintSeen");
             if (SaveData.HintCount <= 0)
             {
-                Dictionary<string, string> flurryParams1 = new Dictionary<string, string>();
-                flurryParams1.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
-                flurryParams1.Add("User ID", SystemInfo.deviceUniqueIdentifier);
-                FlurryHelper.LogEvent("Hint exhaust", flurryParams1);
+                Dictionary<string, string> exhaustParams = new Dictionary<string, string>();
+                exhaustParams.Add("GamePlay", PlayerPrefs.GetInt("GamePlay").ToString());
+                exhaustParams.Add("User ID", SystemInfo.deviceUniqueIdentifier);
+                FlurryHelper.LogEvent("Hint exhaust", exhaustParams);
 
                 if (levelNum >= 0 && levelNum <= 29)
                 {
-                    FlurryHelper.LogEvent("End of School Year - Hint exhaust", flurryParams1);
+                    FlurryHelper.LogEvent("End of School Year - Hint exhaust", exhaustParams);
                 }
                 else if (levelNum >= 30 && levelNum <= 49)
                 {
-                    FlurryHelper.LogEvent("Summer Holidays - Hint exhaust", flurryParams1);
+                    FlurryHelper.LogEvent("Summer Holidays - Hint exhaust", exhaustParams);
                 }
                 else if (levelNum >= 50 && levelNum <= 69)
                 {
-                    FlurryHelper.LogEvent("Winter Camp - Hint exhaust", flurryParams1);
+                    FlurryHelper.LogEvent("Winter Camp - Hint exhaust", exhaustParams);
                 }
             }
             // For inspiration seeker achievement

@@ -15,7 +15,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
     public static string campaign;
     public static int yoyoCounter = 0;
     string url = GameConstants.YOYO_LINK;
-    string oldURL = "";
+    string oldCampaign = "";
     public static string menuPromo1;
     public static string menuPromo2;
     public static string menuPromo3;
@@ -24,9 +24,9 @@ public class Inters_YoyoImageCache : MonoBehaviour {
     public static WWW promoURL2;
     public static WWW promoURL3;
 
-    public static string promoCampaign1;
-    public static string promoCampaign2;
-    public static string promoCampaign3;
+    public static string promoClickURL1;
+    public static string promoClickURL2;
+    public static string promoClickURL3;
 
     void Awake(){
 		DontDestroyOnLoad (gameObject);
@@ -42,7 +42,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 
 		if (req.error == null) {
 				
-				oldURL = campaign;            
+				oldCampaign = campaign;            
 				
 				// Expected shape is result{ingame_promo{image_url, click_url, campaign},
 				// more_games{one, two, three}, extras{H1, H2}}. A missing key throws
@@ -109,15 +109,14 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 				promoURL3 = new WWW(three["image_url"].ToString());
 				yield return promoURL3 ; 
   
-				// promoCampaign1 to promoCampaign3 hold click URLs, not campaign names.
-				promoCampaign1 = one["click_url"].ToString();
-				promoCampaign2 = two["click_url"].ToString();
-				promoCampaign3 = three["click_url"].ToString();
+				promoClickURL1 = one["click_url"].ToString();
+				promoClickURL2 = two["click_url"].ToString();
+				promoClickURL3 = three["click_url"].ToString();
 				campaign = promo["campaign"].ToString( );
 				print (campaign);
-				print ("CAPAIGN TWO---" + promoCampaign1);
-				print ("CAPAIGN ONE---" + promoCampaign2);
-				print ("kiiiiiiiiiiiiiiip---" + promoCampaign3);
+				print ("CAPAIGN TWO---" + promoClickURL1);
+				print ("CAPAIGN ONE---" + promoClickURL2);
+				print ("kiiiiiiiiiiiiiiip---" + promoClickURL3);
 				clickURL = promo["click_url"].ToString();
                 yield return wwwUrl;
                 // Set only after the in-game image request has finished, and only if it succeeded.
@@ -139,7 +138,7 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 
 				if (req.error == null) {
 		
-					oldURL = campaign;            
+					oldCampaign = campaign;            
 		
 					var reqData = MiniJSON.Json.Deserialize (req.text) as Dictionary<string,object>;
             
@@ -195,9 +194,9 @@ public class Inters_YoyoImageCache : MonoBehaviour {
 					promoURL3 = new WWW (three ["image_url"].ToString ());
 					yield return promoURL3; 
   
-					promoCampaign1 = one ["click_url"].ToString ();
-					promoCampaign2 = two ["click_url"].ToString ();
-					promoCampaign3 = three ["click_url"].ToString ();
+					promoClickURL1 = one ["click_url"].ToString ();
+					promoClickURL2 = two ["click_url"].ToString ();
+					promoClickURL3 = three ["click_url"].ToString ();
 					campaign = promo ["campaign"].ToString ();
 					print (campaign);
 					clickURL = promo ["click_url"].ToString ();

@@ -101,8 +101,8 @@ public class LevelEnd : MonoBehaviour {
 		//Remove unused assets from memory
 		for(int j=0; j<Game.spriteImgs.Count; j++)
 		{
-			Dictionary<string, Sprite> funcRes = Game.spriteImgs[j];
-			foreach(KeyValuePair<string, Sprite> entry in funcRes)
+			Dictionary<string, Sprite> categorySprites = Game.spriteImgs[j];
+			foreach(KeyValuePair<string, Sprite> entry in categorySprites)
 			{
 				if(entry.Key != Game.selDresses [j])
 				{
@@ -768,13 +768,13 @@ public class LevelEnd : MonoBehaviour {
 			
 		}
 
-		int count1 = 0;
+		int perfectLevels = 0;
 		foreach(LevelData item in LevelData.levels){
 			// This counts only the Stars field, which EvaluateScore fills for levels 0-29 only.
 			if(item.Stars == 3)
-				count1++;
+				perfectLevels++;
 		}
-		if(count1>=3)
+		if(perfectLevels>=3)
 		{
 			GameServicesHelper.UnlockAchievement(GameConstants.Miss_Perfectionist);
 		}

@@ -362,8 +362,8 @@ public class LevelSelectNew : MonoBehaviour
             {
                 achievementLogin = true;
 				
-				Social.localUser.Authenticate ((bool sucess) => {
-				if(sucess)
+				Social.localUser.Authenticate ((bool success) => {
+				if(success)
 				{
 				HandleauthenticationSucceededEvent();
 				}

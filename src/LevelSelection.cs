@@ -36,7 +36,7 @@ public class LevelSelection : MonoBehaviour
 
     
     bool tenHints = false;                                           
-    bool fourtHints = false;                                         
+    bool fortyHints = false;                                         
     string itemToPurchase = string.Empty;
 
     UnityEngine.UI.Button rArrow, lArrow;                                           

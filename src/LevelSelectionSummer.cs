@@ -54,7 +54,7 @@ public class LevelSelectionSummer : MonoBehaviour {
     public static bool openLevelStore = false;
 
     bool tenHints;
-    bool fourtHints;
+    bool fortyHints;
 
     void Start()
     {

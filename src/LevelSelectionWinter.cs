@@ -62,7 +62,7 @@ public class LevelSelectionWinter : MonoBehaviour{
 	public static bool openLevelStore;
 
 	private bool tenHints;
-	private bool fourtHints;
+	private bool fortyHints;
 
 	void Start() {
 		rArrow = GameObject.Find("RightArrow").GetComponent<UnityEngine.UI.Button>();

@@ -6,16 +6,16 @@ public class OSHookBridge
 	
 	static AndroidJavaObject playerActivityContext = null;
 	
-	static AndroidJavaObject testobj = null;
+	static AndroidJavaObject bridgeInstance = null;
 	
 	// communicates with the java plugin to get a instance and call its "getEmails" function
 	public static string getEmails()
 	{
 		// always fetch a fresh instance
-		if (testobj != null) {
-			testobj = null;
+		if (bridgeInstance != null) {
+			bridgeInstance = null;
 		}
-		if (testobj == null) {
+		if (bridgeInstance == null) {
 			//gets the unity player holder object 
 			using (AndroidJavaClass jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
 				// gets the current activity instance ..places where you get the actvity instance from
@@ -24,9 +24,9 @@ public class OSHookBridge
 			using (AndroidJavaClass osBridge = new AndroidJavaClass ("com.ralnovan.utils.unity.getEmail.Bridge")) {
 				if (osBridge != null) {
 					//calls the static function to get the java instance 
-					testobj = osBridge.CallStatic<AndroidJavaObject> ("instance");
+					bridgeInstance = osBridge.CallStatic<AndroidJavaObject> ("instance");
 					//calls the public function getEmails in java class  , with player context
-					return testobj.Call<string> ("getEmails", playerActivityContext);
+					return bridgeInstance.Call<string> ("getEmails", playerActivityContext);
 				}
 			}
 		}
