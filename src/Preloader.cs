@@ -32,30 +32,30 @@ public class Preloader : MonoBehaviour {
 		// other system language falls back to English, 0.
 		if (Application.systemLanguage == SystemLanguage.English) {
 			currentLanguage = AllLanguages.English;
-			PlayerPrefs.SetInt ("Language", 0);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.English);
 			PlayerPrefs.Save ();
 		} else if (Application.systemLanguage == SystemLanguage.French) {
 			currentLanguage = AllLanguages.French;
-			PlayerPrefs.SetInt ("Language", 1);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.French);
 			PlayerPrefs.Save ();
 		}else if (Application.systemLanguage == SystemLanguage.Italian) {
 			currentLanguage = AllLanguages.Italian;
-			PlayerPrefs.SetInt ("Language", 2);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.Italian);
 			PlayerPrefs.Save ();
 		}
 		else if (Application.systemLanguage == SystemLanguage.German) {
 			currentLanguage = AllLanguages.German;
-			PlayerPrefs.SetInt ("Language", 3);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.German);
 			PlayerPrefs.Save ();
 		}
 		else if (Application.systemLanguage == SystemLanguage.Spanish) {
 			currentLanguage = AllLanguages.Spanish;
-			PlayerPrefs.SetInt ("Language", 4);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.Spanish);
 			PlayerPrefs.Save ();
 		}
 		else {
 			currentLanguage = AllLanguages.English;
-			PlayerPrefs.SetInt ("Language", 0);
+			PlayerPrefs.SetInt ("Language", (int)AllLanguages.English);
 			PlayerPrefs.Save ();
 		}
 		// StarCount.RefreshCount runs only after both the item and level tables have been filled.
