@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using System;
 
 /// <summary>
 /// Startup scene. It picks the language, fills the static item and level tables, then loads Intro
